@@ -1,0 +1,8 @@
+namespace Licensing.Enumerations
+{
+	public enum CALMode
+	{
+		PerUser,
+		PerDevice
+	}
+}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.DirectoryServices;
+
+namespace ZalreLix
+{
+    class Functions
+    {
+
+        public static bool OpenEmail(string address, string subject, string body)
+        {
+            // Only an exact empty string is rejected; a null address is passed on as a list entry.
+            if (address == "") return false;
+            return OpenEmail(new List<string>(1) { address },subject, body);
+        }
+
+        /// <summary>
+        /// Builds a mailto: URI and hands it to the shell's default mail handler; each address ends
+        /// with ';', e.g. a;b; for two addresses.
+        /// </summary>
+        public static bool OpenEmail(List<string> addresses, string subject, string body)
+        {
+            // The first query parameter is preceded by '?' and later ones by '&', e.g.
+            // mailto:a;?subject=Hi&body=Text.
+            char addnextparameter = '?';
+            string txtFile = "mailto:";
+            foreach (string s in addresses)
+                txtFile += s + ";";
+
+            if (subject != "")
+            {
+                txtFile += addnextparameter + "subject=" + subject;
+                addnextparameter = '&';
+            }
+            if (body != "")
+            {
+                txtFile += addnextparameter + "body=" + body;
+                addnextparameter = '&';
+            }
+            // Any failure to launch, such as no registered mail handler, is reported as false
+            // rather than thrown.
+            try
+            {
+                Process.Start(txtFile);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Returns the DNS host name from rootDSE, or an empty string when the directory cannot be
+        /// reached.
+        /// </summary>
+        public static string AuthenticationDomainController()
+        {
+            string authenticatyingdc;
+            DirectoryEntry rootde = new DirectoryEntry("LDAP://rootDse");
+            try
+            {
+                authenticatyingdc = (string)rootde.InvokeGet("dnsHostName");
+            }
+            catch
+            {
+                authenticatyingdc = string.Empty;
+            }
+            rootde.Dispose();
+            return authenticatyingdc;
+        }
+    }
+}
