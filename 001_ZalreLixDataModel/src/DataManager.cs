@@ -216,7 +216,7 @@ namespace ZalreLix.DataModel
 
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            string dest = DataManager.APPDATA_DIRECTORY + "photos\\";
+            string dest = DataManager.APPDATA_DIRECTORY + "photos" + Path.DirectorySeparatorChar;
 
             // An unreadable source directory ends the whole sync without notice.
             try
@@ -279,10 +279,10 @@ namespace ZalreLix.DataModel
 
 
         /// <summary>
-        /// The trailing backslash is part of the value, so callers append file and folder names
+        /// The trailing separator is part of the value, so callers append file and folder names
         /// directly.
         /// </summary>
-        public static string APPDATA_DIRECTORY = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\VELLETIX\\phonebook\\";
+        public static string APPDATA_DIRECTORY = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VELLETIX", "phonebook") + Path.DirectorySeparatorChar;
 
     }
 }

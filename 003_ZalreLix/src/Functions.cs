@@ -7,7 +7,7 @@ namespace ZalreLix
     class Functions
     {
 
-        public static bool OpenEmail(string address, string subject, string body)
+        public static bool OpenEmail(string address, string subject = "", string body = "")
         {
             // Only an exact empty string is rejected; a null address is passed on as a list entry.
             if (address == "") return false;
@@ -18,7 +18,7 @@ namespace ZalreLix
         /// Builds a mailto: URI and hands it to the shell's default mail handler; each address ends
         /// with ';', e.g. a;b; for two addresses.
         /// </summary>
-        public static bool OpenEmail(List<string> addresses, string subject, string body)
+        public static bool OpenEmail(List<string> addresses, string subject = "", string body = "")
         {
             // The first query parameter is preceded by '?' and later ones by '&', e.g.
             // mailto:a;?subject=Hi&body=Text.

@@ -128,12 +128,12 @@ namespace ZalreLix
                     );
 
                     // Each pass removes one entry at a random index, so after 'randomised' passes
-                    // exactly 'chosen' entries remain. rand.Next(Count - 1) returns 0..Count-2, so
-                    // the last entry in the list is never the one removed in a given pass.
+                    // exactly 'chosen' entries remain. rand.Next(Count) may pick any entry, the last
+                    // one included.
                     Random rand = new Random();
                     for (int i = 0; i < randomised; i++)
                     {
-                        book.Entries.RemoveAt(rand.Next(book.Entries.Count - 1));
+                        book.Entries.RemoveAt(rand.Next(book.Entries.Count));
                     }
                 }
                 else if (book.Entries.Count <= chosen)
@@ -322,9 +322,9 @@ namespace ZalreLix
 
                 Image image = null;
 
-                if (File.Exists(DataManager.APPDATA_DIRECTORY + "photos\\" + pe.Username + ".jpg"))
+                if (File.Exists(DataManager.APPDATA_DIRECTORY + "photos" + Path.DirectorySeparatorChar + pe.Username + ".jpg"))
                 {
-                    image = Image.FromFile(DataManager.APPDATA_DIRECTORY + "photos\\" + pe.Username + ".jpg");
+                    image = Image.FromFile(DataManager.APPDATA_DIRECTORY + "photos" + Path.DirectorySeparatorChar + pe.Username + ".jpg");
                 }
 
                 // If the image is too tall for the item, replace it with the silhouette image
@@ -389,7 +389,7 @@ namespace ZalreLix
                 {
                     switch (Properties.Settings.Default.DoubleClick)
                     {
-                        case DataModel.Action.Email: Functions.OpenEmail(pe.Email); break;
+                        case DataModel.Action.SendEmail: Functions.OpenEmail(pe.Email); break;
                         case DataModel.Action.Connect: ConnectToEntry(pe); break;
                         default: break;
                     }
