@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts and stops the stand-ins for the hosts the phonebook talks to, all on localhost with
 # their state in one temp folder: Debian's slapd for the LDAP directory, Debian's krb5-kdc for
-# the Kerberos sign-in of Integrated Security, and stubs/sqlserver for SQL Server.
+# the Kerberos sign-in of Integrated Security, and stubs/sqlserver for SQL Server. Without a
+# DISPLAY it starts a desktop too: Xvfb with the openbox window manager (minimising needs one).
 #   standins.sh start | stop       start or stop them; env prints what a client needs
 #   standins.sh run CMD ARGS...    start them, run CMD with that environment, stop them again
 set -u
@@ -78,6 +79,15 @@ CONF
   wait_port "$KDC_PORT" && echo stand-in | kinit "$ACCOUNT" >/dev/null
 }
 
+start_desktop() {
+  export DISPLAY=:${XVFB_DISPLAY:-91}
+  Xvfb "$DISPLAY" -screen 0 1280x1024x24 -nolisten tcp >/dev/null 2>&1 &
+  echo $! > "$STATE/xvfb.pid"
+  for _ in $(seq 50); do [ -e "/tmp/.X11-unix/X${DISPLAY#:}" ] && break; sleep 0.2; done
+  openbox >/dev/null 2>&1 &
+  echo $! > "$STATE/openbox.pid"
+}
+
 start_sqlserver() {
   python3 "$STUBS/sqlserver/tds_server.py" "$SQL_PORT" "$STATE/phonebook.sqlite" > "$STATE/sqlserver.log" 2>&1 &
   echo $! > "$STATE/sqlserver.pid"
@@ -89,11 +99,12 @@ start() {
   mkdir -p "$STATE" "$XDG_DATA_HOME"
   sed -e "s#@PORT@#$LDAP_PORT#" -e "s#@SQLPORT@#$SQL_PORT#" -e "s#@PHOTOS@#$STUBS/photos#" \
     "$STUBS/ServerSettings.xml" > "$ZALRELIX_SERVER_SETTINGS"
+  [ -n "${DISPLAY:-}" ] || start_desktop
   start_directory && start_kdc && start_sqlserver
 }
 
 stop() {
-  for p in "$STATE/ldap/slapd.pid" "$STATE/krb5/kdc.pid" "$STATE/sqlserver.pid"; do
+  for p in "$STATE"/ldap/slapd.pid "$STATE"/krb5/kdc.pid "$STATE"/*.pid; do
     [ -f "$p" ] && kill "$(cat "$p")" 2>/dev/null
   done
   sleep 0.5

@@ -22,6 +22,7 @@ namespace ZalreLix
         private bool userSU;
 
         private bool _exitApp;
+        private bool _restoring;
 
         private FormWindowState _prevState;
         private bool _serverSettingsChanged = false;
@@ -418,8 +419,9 @@ namespace ZalreLix
         private void Main_Resize(object sender, EventArgs e)
         {
             // Minimising hides the form, so it lives only in the tray; _prevState keeps the last
-            // non-minimised state for Restore.
-            if (WindowState == FormWindowState.Minimized)
+            // non-minimised state for Restore. Mono raises a Minimized resize while Restore shows
+            // the window again, which must not hide it.
+            if (WindowState == FormWindowState.Minimized && !_restoring)
             {
                 Hide();
                 return;
@@ -499,8 +501,10 @@ namespace ZalreLix
                 Minimise();
             }
 
+            _restoring = true;
             this.Show();
             this.WindowState = _prevState;
+            _restoring = false;
             this.BringToFront();
             this.txtSearch.Focus();
         }

@@ -49,6 +49,7 @@ namespace ZalreLix.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(photos, "cwilliams.jpg")), File.ReadAllBytes(local + "cwilliams.jpg"));
             Assert.Equal(File.ReadAllBytes(Path.Combine(photos, "bnguyen.jpg")), File.ReadAllBytes(local + "bnguyen.jpg"));
             Assert.Equal("current", File.ReadAllText(local + "jsmith.jpg"));
+            Directory.Delete(local, true);
         }
     }
 }
