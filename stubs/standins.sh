@@ -5,6 +5,8 @@
 # DISPLAY it starts a desktop too: Xvfb with the openbox window manager (minimising needs one).
 #   standins.sh start | stop       start or stop them; env prints what a client needs
 #   standins.sh run CMD ARGS...    start them, run CMD with that environment, stop them again
+#   standins.sh program            the same for the built ZalreLix.exe, with the example
+#                                  ServerSettings.xml in its app-data folder when none is there
 set -u
 STUBS=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
 STATE=${ZALRELIX_STANDINS:-${TMPDIR:-/tmp}/zalrelix-standins}
@@ -115,5 +117,10 @@ case "${1:-}" in
   start) start ;;
   stop) stop ;;
   run) shift; start || { stop; exit 1; }; "$@"; rc=$?; stop; exit $rc ;;
-  *) echo "usage: $0 start|stop|run CMD..." >&2; exit 2 ;;
+  program)
+    settings=$XDG_DATA_HOME/VELLETIX/phonebook/ServerSettings.xml
+    start || { stop; exit 1; }
+    [ -f "$settings" ] || { mkdir -p "$(dirname "$settings")"; cp "$ZALRELIX_SERVER_SETTINGS" "$settings"; }
+    (cd "$STUBS/../003_ZalreLix/bin/Debug/net48" && mono ZalreLix.exe); rc=$?; stop; exit $rc ;;
+  *) echo "usage: $0 start|stop|run CMD...|program" >&2; exit 2 ;;
 esac

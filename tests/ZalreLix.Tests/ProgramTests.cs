@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Licensing;
+using Licensing.Services;
+using Xunit;
+using ZalreLix.Classes;
+using ZalreLix.DataModel;
+using ZalreLix.Forms;
+
+namespace ZalreLix.Tests
+{
+    public class ProgramTests
+    {
+        private static string TempFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "zalrelix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        [Fact]
+        public void ReloadKeepsNullsAndRaisesOnlyForChangedValues()
+        {
+            string file = Path.Combine(TempFolder(), "ServerSettings.xml");
+            SettingsManager<ServerSettings> saved = new SettingsManager<ServerSettings> { Path = file };
+            saved.Settings.SQLServerName = "sql1";
+            saved.Save();
+
+            SettingsManager<ServerSettings> live = new SettingsManager<ServerSettings> { Path = file };
+            ServerSettings settings = live.Settings;
+            settings.SQLServerName = "sql1";
+            settings.PhotoPath = "photos";
+            List<string> changed = new List<string>();
+            settings.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            live.Reload();
+
+            Assert.Same(settings, live.Settings);
+            Assert.Null(settings.PhotoPath);
+            Assert.Equal("sql1", settings.SQLServerName);
+            Assert.Equal(new[] { "PhotoPath" }, changed);
+        }
+
+        [Fact]
+        public void OpenEmailRefusesAnEmptyAddress()
+        {
+            Assert.False(Functions.OpenEmail(""));
+        }
+
+        [Fact]
+        public void WithoutAValidLicenceTheSplashClosesAndMainNeverShows()
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            string folder = TempFolder();
+            string license = Path.Combine(folder, "License.xml");
+            Program.Settings.ServerSettings.Path = Path.Combine(folder, "ServerSettings.xml");
+            Program.Settings.PhonebookEntryMappingSettings.Path = Path.Combine(folder, "MappingSettings.xml");
+            SettingsManager<ServerSettings> server = new SettingsManager<ServerSettings> { Path = Program.Settings.ServerSettings.Path };
+            server.Settings.Update(new ServerSettings { ADQuery = "(sn=Smith)", LicensePath = license, MappingPath = Path.Combine(folder, "Shared.xml") });
+            server.Save();
+            SettingsManager<PhonebookEntryMapping> mapping = new SettingsManager<PhonebookEntryMapping> { Path = Path.Combine(folder, "Shared.xml") };
+            mapping.Settings.Position = "department";
+            mapping.Save();
+
+            foreach (bool withFile in new[] { false, true })
+            {
+                if (withFile) new CALLicense { Name = "Test Company", CALTotal = 50, Serial = Cryptography.GenerateSerial("made up", null) }.Serialize(license);
+                Splash splash = new Splash();
+                List<string> boxes = UI.Modal(delegate
+                {
+                    splash.Show();
+                    UI.Pump(() => splash.IsDisposed);
+                });
+                Assert.StartsWith("The Phonebook license is missing", boxes.Single());
+                Assert.Empty(Application.OpenForms.OfType<Main>());
+            }
+            Assert.Equal("(sn=Smith)", Program.Settings.ServerSettings.Settings.ADQuery);
+            Assert.Equal("department", Program.Settings.PhonebookEntryMappingSettings.Settings.Position);
+        }
+
+        [Fact]
+        public void OptionsOkSavesAndReloadsMainWhileCancelSavesNothing()
+        {
+            UI.Server.ToString();
+            string folder = TempFolder();
+            string file = Path.Combine(folder, "ServerSettings.xml");
+            Program.Settings.ServerSettings.Path = file;
+            Program.Settings.PhonebookEntryMappingSettings.Path = Path.Combine(folder, "MappingSettings.xml");
+            using (Main main = UI.OpenMain())
+            {
+                ToolStripMenuItem options = UI.Get<ToolStripMenuItem>(main, "optionsToolStripMenuItem");
+                Func<string, Func<Form, bool>> answer = button => delegate (Form f)
+                {
+                    if (!(f is Options)) return false;
+                    UI.Get<ServerSettings>(f, "_server").ADQuery = "(sn=Smith)";
+                    UI.Get<Button>(f, button).PerformClick();
+                    return true;
+                };
+
+                UI.Modal(() => options.PerformClick(), answer("btnCancel"));
+                Assert.False(File.Exists(file));
+                Assert.Equal("objectClass=user", Program.Settings.ServerSettings.Settings.ADQuery);
+                Assert.Equal("Server", UI.Status(main));
+
+                UI.Modal(() => options.PerformClick(), answer("btnOK"));
+                Assert.Equal("Connecting...", UI.Status(main));
+                Assert.Equal("(sn=Smith)", new SettingsManager<ServerSettings>(file).Settings.ADQuery);
+                UI.Pump(() => UI.Status(main) == "Server");
+                Assert.Equal("2 Employees Found", UI.Count(main));
+            }
+        }
+    }
+}
