@@ -29,14 +29,19 @@ namespace ZalreLix.Tests
             throw new MissingFieldException(o.GetType().Name, name);
         }
 
+        /// <summary>
+        /// Pumps at least once, so the quit that Application.Exit posts is taken before another
+        /// test's modal loop would end on it.
+        /// </summary>
         public static void Pump(Func<bool> until, int seconds = 30)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!until() && DateTime.Now < end)
+            do
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
+            while (!until() && DateTime.Now < end);
             Assert.True(until(), "timed out");
         }
 
