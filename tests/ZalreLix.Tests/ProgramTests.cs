@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Licensing;
@@ -9,7 +10,6 @@ using Licensing.Services;
 using Xunit;
 using ZalreLix.Classes;
 using ZalreLix.DataModel;
-using ZalreLix.Forms;
 
 namespace ZalreLix.Tests
 {
@@ -52,34 +52,32 @@ namespace ZalreLix.Tests
         }
 
         [Fact]
-        public void WithoutAValidLicenceTheSplashClosesAndMainNeverShows()
+        public void WithoutAValidLicenceTheStartEndsAtTheSplashAndMainNeverShows()
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             string folder = TempFolder();
             string license = Path.Combine(folder, "License.xml");
-            Program.Settings.ServerSettings.Path = Path.Combine(folder, "ServerSettings.xml");
-            Program.Settings.PhonebookEntryMappingSettings.Path = Path.Combine(folder, "MappingSettings.xml");
-            SettingsManager<ServerSettings> server = new SettingsManager<ServerSettings> { Path = Program.Settings.ServerSettings.Path };
+            Directory.CreateDirectory(DataManager.APPDATA_DIRECTORY);
+            SettingsManager<ServerSettings> server = new SettingsManager<ServerSettings> { Path = DataManager.APPDATA_DIRECTORY + "ServerSettings.xml" };
             server.Settings.Update(new ServerSettings { ADQuery = "(sn=Smith)", LicensePath = license, MappingPath = Path.Combine(folder, "Shared.xml") });
             server.Save();
             SettingsManager<PhonebookEntryMapping> mapping = new SettingsManager<PhonebookEntryMapping> { Path = Path.Combine(folder, "Shared.xml") };
             mapping.Settings.Position = "department";
             mapping.Save();
+            MethodInfo start = typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
 
             foreach (bool withFile in new[] { false, true })
             {
                 if (withFile) new CALLicense { Name = "Test Company", CALTotal = 50, Serial = Cryptography.GenerateSerial("made up", null) }.Serialize(license);
-                Splash splash = new Splash();
-                List<string> boxes = UI.Modal(delegate
-                {
-                    splash.Show();
-                    UI.Pump(() => splash.IsDisposed);
-                });
+                bool mainShown = false;
+                List<string> boxes = UI.Modal(() => start.Invoke(null, null), f => mainShown |= f is Main);
                 Assert.StartsWith("The Phonebook license is missing", boxes.Single());
-                Assert.Empty(Application.OpenForms.OfType<Main>());
+                Assert.False(mainShown);
+                Assert.Empty(Application.OpenForms.Cast<Form>());
             }
             Assert.Equal("(sn=Smith)", Program.Settings.ServerSettings.Settings.ADQuery);
             Assert.Equal("department", Program.Settings.PhonebookEntryMappingSettings.Settings.Position);
+            File.Delete(server.Path);
         }
 
         [Fact]

@@ -14,7 +14,8 @@ using ZalreLix.DataModel;
 namespace ZalreLix.Tests
 {
     /// <summary>
-    /// Against the SQL Server and Kerberos stand-ins, and the VNC viewer's stand-in on PATH.
+    /// Against the SQL Server and Kerberos stand-ins, and the VNC viewer's stand-in on PATH, with
+    /// the default VNCLocation: under Mono a settings Save elsewhere may have blanked it.
     /// </summary>
     public class SqlTests
     {
@@ -68,6 +69,7 @@ namespace ZalreLix.Tests
         public void ConnectRunsTheViewerOnTheColleaguesHost()
         {
             File.Delete(ViewerLog);
+            Properties.Settings.Default.Reset();
             DataManager client = Client;
             using (Main main = UI.OpenMain())
             {
@@ -108,6 +110,7 @@ namespace ZalreLix.Tests
         public void DoubleClickConnectsOnlyWhenSetTo()
         {
             File.Delete(ViewerLog);
+            Properties.Settings.Default.Reset();
             DataManager client = Client;
             using (Main main = UI.OpenMain())
             {
