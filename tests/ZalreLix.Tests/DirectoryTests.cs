@@ -16,7 +16,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void GetPhonebookMapsSortsAndCachesTheDirectory()
         {
-            ServerSettings server = UI.Server;
+            ServerSettings server = UI.StandIns();
             File.Delete(DataManager.APPDATA_DIRECTORY + "phonebook.dat");
             PhonebookEntryMapping map = new PhonebookEntryMapping { Position = "mail", Mobile = null };
 
@@ -35,7 +35,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void SynchroniseImagesCopiesNewPhotosAndLeavesCurrentOnes()
         {
-            string photos = UI.Server.PhotoPath;
+            string photos = UI.StandIns().PhotoPath;
             string local = DataManager.APPDATA_DIRECTORY + "photos" + Path.DirectorySeparatorChar;
             if (Directory.Exists(local)) Directory.Delete(local, true);
             Directory.CreateDirectory(local);

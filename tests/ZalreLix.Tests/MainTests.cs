@@ -15,7 +15,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void WithoutTheDirectoryMainShowsTheCachedPeopleAndSearchFilters()
         {
-            UI.Server.ADPath = UI.NoDirectory;
+            UI.StandIns().ADPath = UI.NoDirectory;
             Phonebook cache = new Phonebook();
             cache.Entries.AddRange(new[] {
                 new PhonebookEntry("Jane", "Smith", "12345678", "", "", "", "jane@zalrelix.test", "Accountant", "jsmith"),
@@ -38,7 +38,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void MainLoadsTheDirectoryAndFindsTheCurrentUser()
         {
-            UI.Server.ToString();
+            UI.StandIns();
             using (Main main = UI.OpenMain())
             {
                 Assert.Equal("Server", UI.Status(main));
@@ -51,7 +51,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void MoreThanTwentyPercentOverTheLicenceCapsTheListAtRandom()
         {
-            UI.Server.ToString();
+            UI.StandIns();
             List<string> boxes;
             using (Main main = UI.OpenMain(out boxes, 4))
             {
@@ -69,7 +69,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void RowsShowTheSynchronisedPhotoOrTheSilhouette()
         {
-            UI.Server.ToString();
+            UI.StandIns();
             string local = DataManager.APPDATA_DIRECTORY + "photos" + Path.DirectorySeparatorChar;
             if (Directory.Exists(local)) Directory.Delete(local, true);
             using (Main main = UI.OpenMain())
@@ -97,7 +97,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void ExportWritesTheListAsShown()
         {
-            UI.Server.ToString();
+            UI.StandIns();
             string file = Path.Combine(Path.GetTempPath(), "zalrelix-export.csv");
             File.Delete(file);
             using (Main main = UI.OpenMain())
@@ -120,7 +120,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void TheTrayHidesShowsAndExits()
         {
-            UI.Server.ADPath = UI.NoDirectory;
+            UI.StandIns().ADPath = UI.NoDirectory;
             using (Main main = UI.OpenMain())
             {
                 Properties.Settings.Default.MinimiseOnClose = true;
@@ -139,7 +139,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void AShowFileInTheAppDataFolderRestoresTheWindow()
         {
-            UI.Server.ADPath = UI.NoDirectory;
+            UI.StandIns().ADPath = UI.NoDirectory;
             using (Main main = UI.OpenMain())
             {
                 main.Close();
@@ -153,7 +153,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void FileExitClosesMain()
         {
-            UI.Server.ADPath = UI.NoDirectory;
+            UI.StandIns().ADPath = UI.NoDirectory;
             using (Main main = UI.OpenMain())
             {
                 UI.Get<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick();
@@ -164,7 +164,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void UserGuideWarnsWhenThereIsNoGuide()
         {
-            UI.Server.ADPath = UI.NoDirectory;
+            UI.StandIns().ADPath = UI.NoDirectory;
             using (Main main = UI.OpenMain())
             {
                 List<string> boxes = UI.Modal(() => UI.Get<ToolStripMenuItem>(main, "userGuideToolStripMenuItem").PerformClick());

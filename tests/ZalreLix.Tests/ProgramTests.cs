@@ -83,7 +83,7 @@ namespace ZalreLix.Tests
         [Fact]
         public void OptionsOkSavesAndReloadsMainWhileCancelSavesNothing()
         {
-            UI.Server.ToString();
+            UI.StandIns();
             string folder = TempFolder();
             string file = Path.Combine(folder, "ServerSettings.xml");
             Program.Settings.ServerSettings.Path = file;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.IO;
@@ -9,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using ZalreLix.Classes;
 using ZalreLix.DataModel;
 
 namespace ZalreLix.Tests
@@ -23,19 +23,59 @@ namespace ZalreLix.Tests
 
         private static DataManager Client
         {
-            get { return new DataManager(UI.Server.SQLServerName, UI.Server.SQLDatabaseName); }
+            get
+            {
+                ServerSettings server = UI.StandIns();
+                return new DataManager(server.SQLServerName, server.SQLDatabaseName);
+            }
         }
 
-        private static string WaitForHost(DataManager client, string user)
+        private static void Execute(string sql, string username, string machineID, int age = 0)
         {
-            string host = null;
-            for (int i = 0; i < 100 && host == null; i++)
+            using (SqlConnection conn = Client.CreateConnection())
+            using (SqlCommand command = conn.CreateCommand())
             {
-                Application.DoEvents();
-                host = client.GetIPAddressForUsername(user);
-                Thread.Sleep(50);
+                conn.Open();
+                command.CommandText = sql;
+                command.Parameters.AddWithValue("@Username", username);
+                command.Parameters.AddWithValue("@MachineID", machineID);
+                command.Parameters.AddWithValue("@Age", age);
+                command.ExecuteNonQuery();
             }
-            return host;
+        }
+
+        /// <summary>
+        /// Main with a colleague registered on dpatel-pc and selected; the viewer's log is empty.
+        /// </summary>
+        private static Main OpenWithColleagueSelected()
+        {
+            File.Delete(ViewerLog);
+            Properties.Settings.Default.Reset();
+            Execute("EXEC RegisterHost @Username, @MachineID", "dpatel", "dpatel-pc");
+            Main main = UI.OpenMain();
+            Select(main, "dpatel");
+            return main;
+        }
+
+        /// <summary>
+        /// Selects only that person's row. Under Mono, clearing a bound list's selection selects
+        /// its current row again, so the other rows are deselected one by one.
+        /// </summary>
+        private static void Select(Main main, string username)
+        {
+            ListBox list = UI.Get<ListBox>(main, "lstBook");
+            int index = UI.Listed(main).FindIndex(e => e.Username == username);
+            list.SetSelected(index, true);
+            foreach (int other in list.SelectedIndices.Cast<int>().Where(i => i != index).ToList())
+            {
+                list.SetSelected(other, false);
+            }
+        }
+
+        private static string[] Viewed()
+        {
+            Thread.Sleep(500);
+            return File.Exists(ViewerLog) ? File.ReadAllLines(ViewerLog) : new string[0];
         }
 
         [Fact]
@@ -44,37 +84,23 @@ namespace ZalreLix.Tests
             DataManager client = Client;
             using (Main main = UI.OpenMain())
             {
-                Assert.Equal(Dns.GetHostName(), WaitForHost(client, Environment.UserName));
+                string host = null;
+                UI.Pump(() => (host = client.GetIPAddressForUsername(Environment.UserName)) != null);
+                Assert.Equal(Dns.GetHostName(), host);
             }
             Assert.Null(client.GetIPAddressForUsername("nobody"));
 
-            using (SqlConnection conn = client.CreateConnection())
-            using (SqlCommand command = conn.CreateCommand())
-            {
-                conn.Open();
-                command.CommandText = "EXEC RegisterHost @Username, @MachineID";
-                command.Parameters.AddWithValue("@Username", "jsmith");
-                command.Parameters.AddWithValue("@MachineID", "jsmith-pc");
-                command.ExecuteNonQuery();
-                Assert.Equal("jsmith-pc", client.GetIPAddressForUsername("jsmith"));
-
-                command.CommandText = "UPDATE Hosts SET DateCreated = DATEADD(minute, -@Age, GETDATE()) WHERE MachineID = @MachineID";
-                command.Parameters.AddWithValue("@Age", DataManager.IP_TIMEOUT + 1);
-                command.ExecuteNonQuery();
-                Assert.Null(client.GetIPAddressForUsername("jsmith"));
-            }
+            Execute("EXEC RegisterHost @Username, @MachineID", "jsmith", "jsmith-pc");
+            Assert.Equal("jsmith-pc", client.GetIPAddressForUsername("jsmith"));
+            Execute("UPDATE Hosts SET DateCreated = DATEADD(minute, -@Age, GETDATE()) WHERE MachineID = @MachineID", "jsmith", "jsmith-pc", DataManager.IP_TIMEOUT + 1);
+            Assert.Null(client.GetIPAddressForUsername("jsmith"));
         }
 
         [Fact]
         public void ConnectRunsTheViewerOnTheColleaguesHost()
         {
-            File.Delete(ViewerLog);
-            Properties.Settings.Default.Reset();
-            DataManager client = Client;
-            using (Main main = UI.OpenMain())
+            using (Main main = OpenWithColleagueSelected())
             {
-                WaitForHost(client, Environment.UserName);
-                ListBox list = UI.Get<ListBox>(main, "lstBook");
                 ContextMenuStrip menu = UI.Get<ContextMenuStrip>(main, "bookMenu");
                 ToolStripMenuItem connect = UI.Get<ToolStripMenuItem>(main, "connectToolStripMenuItem");
                 MethodInfo opening = typeof(ToolStripDropDown).GetMethod("OnOpening", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -84,50 +110,39 @@ namespace ZalreLix.Tests
                     return connect.Enabled;
                 };
 
-                list.SelectedIndices.Add(0);
-                list.SelectedIndices.Add(1);
-                Assert.False(enabled());
-                list.SelectedIndices.Clear();
-                list.SelectedIndex = UI.Listed(main).FindIndex(e => e.Username == Environment.UserName);
-                UI.Server.UseSQL = false;
-                Assert.False(enabled());
-                UI.Server.UseSQL = true;
                 Assert.True(enabled());
-
                 Assert.Empty(UI.Modal(() => connect.PerformClick()));
                 UI.Pump(() => File.Exists(ViewerLog));
-                Assert.Equal(new[] { Dns.GetHostName() }, File.ReadAllLines(ViewerLog));
+                Assert.Equal(new[] { "dpatel-pc" }, Viewed());
 
-                list.SelectedIndices.Clear();
-                list.SelectedIndex = UI.Listed(main).FindIndex(e => e.Username == "cwilliams");
+                Select(main, "cwilliams");
                 Assert.Equal(new[] { "Could not determine address of remote computer." }, UI.Modal(() => connect.PerformClick()));
-                Thread.Sleep(500);
-                Assert.Single(File.ReadAllLines(ViewerLog));
+                Assert.Equal(new[] { "dpatel-pc" }, Viewed());
+
+                UI.StandIns().UseSQL = false;
+                Assert.False(enabled());
+                UI.StandIns().UseSQL = true;
+                UI.Get<ListBox>(main, "lstBook").SetSelected(0, true);
+                Assert.False(enabled());
             }
         }
 
         [Fact]
         public void DoubleClickConnectsOnlyWhenSetTo()
         {
-            File.Delete(ViewerLog);
-            Properties.Settings.Default.Reset();
-            DataManager client = Client;
-            using (Main main = UI.OpenMain())
+            using (Main main = OpenWithColleagueSelected())
             {
-                WaitForHost(client, Environment.UserName);
-                ListBox list = UI.Get<ListBox>(main, "lstBook");
                 MethodInfo doubleClick = typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic);
-                list.SelectedIndex = UI.Listed(main).FindIndex(e => e.Username == Environment.UserName);
+                System.Action doubleClickRow = () => doubleClick.Invoke(UI.Get<ListBox>(main, "lstBook"), new object[] { EventArgs.Empty });
 
-                Properties.Settings.Default.DoubleClick = DataModel.Action.SendEmail;
-                Assert.Empty(UI.Modal(() => doubleClick.Invoke(list, new object[] { EventArgs.Empty })));
+                Assert.Empty(UI.Modal(doubleClickRow));
+                Assert.Empty(Viewed());
+
                 Properties.Settings.Default.DoubleClick = DataModel.Action.Connect;
-                Assert.Empty(UI.Modal(() => doubleClick.Invoke(list, new object[] { EventArgs.Empty })));
-                Properties.Settings.Default.DoubleClick = DataModel.Action.SendEmail;
-
+                Assert.Empty(UI.Modal(doubleClickRow));
                 UI.Pump(() => File.Exists(ViewerLog));
-                Thread.Sleep(500);
-                Assert.Equal(new[] { Dns.GetHostName() }, File.ReadAllLines(ViewerLog));
+                Assert.Equal(new[] { "dpatel-pc" }, Viewed());
+                Properties.Settings.Default.DoubleClick = DataModel.Action.SendEmail;
             }
         }
     }

@@ -84,16 +84,13 @@ namespace ZalreLix.Tests
         /// <summary>
         /// The live settings as the example ServerSettings.xml of the stand-ins sets them.
         /// </summary>
-        public static ServerSettings Server
+        public static ServerSettings StandIns()
         {
-            get
-            {
-                ServerSettings live = Program.Settings.ServerSettings.Settings;
-                live.Update(new SettingsManager<ServerSettings>(Environment.GetEnvironmentVariable("ZALRELIX_SERVER_SETTINGS")).Settings);
-                Program.Settings.PhonebookEntryMappingSettings.Settings.Update(new PhonebookEntryMapping());
-                Directory.CreateDirectory(DataManager.APPDATA_DIRECTORY);
-                return live;
-            }
+            ServerSettings live = Program.Settings.ServerSettings.Settings;
+            live.Update(new SettingsManager<ServerSettings>(Environment.GetEnvironmentVariable("ZALRELIX_SERVER_SETTINGS")).Settings);
+            Program.Settings.PhonebookEntryMappingSettings.Settings.Update(new PhonebookEntryMapping());
+            Directory.CreateDirectory(DataManager.APPDATA_DIRECTORY);
+            return live;
         }
 
         /// <summary>
