@@ -3,7 +3,7 @@
 # their state in one temp folder: Debian's slapd for the LDAP directory, Debian's krb5-kdc for
 # the Kerberos sign-in of Integrated Security, and stubs/sqlserver for SQL Server. Without a
 # DISPLAY it starts a desktop too: Xvfb with the openbox window manager (minimising needs one).
-#   standins.sh start | stop       start or stop them; env prints what a client needs
+#   standins.sh start | stop       start or stop them
 #   standins.sh run CMD ARGS...    start them, run CMD with that environment, stop them again
 #   standins.sh program            the same for the built ZalreLix.exe, with the example
 #                                  ServerSettings.xml in its app-data folder when none is there
