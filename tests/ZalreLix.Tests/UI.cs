@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -55,7 +56,7 @@ namespace ZalreLix.Tests
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate
             {
-                foreach (Form f in ToList(Application.OpenForms))
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (f.GetType().Name == "MessageBoxForm" && f.Visible)
                     {
@@ -72,13 +73,6 @@ namespace ZalreLix.Tests
             try { trigger(); }
             finally { timer.Dispose(); }
             return boxes;
-        }
-
-        private static List<Form> ToList(FormCollection forms)
-        {
-            List<Form> list = new List<Form>();
-            foreach (Form f in forms) list.Add(f);
-            return list;
         }
 
         /// <summary>
