@@ -69,20 +69,14 @@ def run(db, sql, params):
 
 
 def result_set(names, rows):
-    """COLMETADATA and ROW tokens: integers as BIGINT, everything else as NVARCHAR."""
-    ints = [all(isinstance(r[i], int) for r in rows if r[i] is not None) and any(r[i] is not None for r in rows)
-            for i in range(len(names))]
+    """COLMETADATA and ROW tokens, every column as NVARCHAR."""
     out = b"\x81" + struct.pack("<H", len(names))
-    for name, is_int in zip(names, ints):
-        out += struct.pack("<IH", 0, 0x0001)
-        out += b"\x26\x08" if is_int else b"\xE7" + struct.pack("<H", 8000) + COLLATION
-        out += b_varchar(name)
+    for name in names:
+        out += struct.pack("<IH", 0, 0x0001) + b"\xE7" + struct.pack("<H", 8000) + COLLATION + b_varchar(name)
     for row in rows:
         out += b"\xD1"
-        for value, is_int in zip(row, ints):
-            if is_int:
-                out += b"\x00" if value is None else b"\x08" + struct.pack("<q", value)
-            elif value is None:
+        for value in row:
+            if value is None:
                 out += b"\xFF\xFF"
             else:
                 data = str(value).encode("utf-16-le")
@@ -110,23 +104,11 @@ class Reader:
     def value(self):
         """One RPC parameter value after its TYPE_INFO."""
         kind = self.unpack("<B")
-        if kind in (0xE7, 0xEF, 0xA7, 0xAF):  # N/VARCHAR, N/CHAR
-            size = self.unpack("<H")
+        if kind == 0xE7:  # NVARCHAR
+            self.unpack("<H")
             self.take(5)
-            if size == 0xFFFF:  # PLP: total length, then chunks to a zero chunk
-                total, data = self.unpack("<Q"), b""
-                while True:
-                    n = self.unpack("<I")
-                    if n == 0:
-                        break
-                    data += self.take(n)
-                raw = None if total == 0xFFFFFFFFFFFFFFFF else data
-            else:
-                n = self.unpack("<H")
-                raw = None if n == 0xFFFF else self.take(n)
-            if raw is None:
-                return None
-            return raw.decode("utf-16-le" if kind in (0xE7, 0xEF) else "latin-1")
+            n = self.unpack("<H")
+            return None if n == 0xFFFF else self.take(n).decode("utf-16-le")
         if kind == 0x26:  # INTN
             self.take(1)
             n = self.unpack("<B")
@@ -188,9 +170,6 @@ class Handler(socketserver.BaseRequestHandler):
                               + env_change(4, b_varchar("4096"), b_varchar("4096"))
                               + b"\xAD" + struct.pack("<H", len(ack)) + ack
                               + done(0xFD, 0, 0, 0))
-                elif kind == 0x01:  # SQL batch
-                    text = payload[skip_headers(payload):].decode("utf-16-le")
-                    self.send(self.execute(db, text, {}, False))
                 elif kind == 0x03:  # RPC: sp_executesql
                     reader = Reader(payload, skip_headers(payload))
                     if reader.unpack("<H") != 0xFFFF:
@@ -206,24 +185,20 @@ class Handler(socketserver.BaseRequestHandler):
                         values[name or "#%d" % len(values)] = reader.value()
                     unnamed = [v for k, v in values.items() if k.startswith("#")]
                     params = {k[1:]: v for k, v in values.items() if k.startswith("@")}
-                    self.send(self.execute(db, unnamed[0], params, True))
+                    self.send(self.execute(db, unnamed[0], params))
         except (ConnectionError, OSError):
             return
         finally:
             db.close()
 
-    def execute(self, db, sql, params, rpc):
-        end = done(0xFF if rpc else 0xFD, 0x0010, 0xC1, 0)
+    def execute(self, db, sql, params):
+        """The answer to one sp_executesql call: its rows or its error, then the procedure's end."""
         try:
             names, rows, count = run(db, sql, params)
-            out = result_set(names, rows) if names else b""
-            end = done(0xFF if rpc else 0xFD, 0x0010, 0xC1, count)
-        except (sqlite3.Error, ValueError, KeyError) as e:
-            out = error(str(e))
-            end = done(0xFF if rpc else 0xFD, 0x0002, 0xC1, 0)
-        if rpc:
-            return out + end + b"\x79" + struct.pack("<i", 0) + done(0xFE, 0, 0xE0, 0)
-        return out + end
+            out = (result_set(names, rows) if names else b"") + done(0xFF, 0x0010, 0xC1, count)
+        except (sqlite3.Error, KeyError) as e:
+            out = error(str(e)) + done(0xFF, 0x0002, 0xC1, 0)
+        return out + b"\x79" + struct.pack("<i", 0) + done(0xFE, 0, 0xE0, 0)
 
 
 class Server(socketserver.ThreadingTCPServer):
