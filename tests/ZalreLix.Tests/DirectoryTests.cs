@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -43,8 +42,7 @@ namespace ZalreLix.Tests
 
             new DataManager().SynchroniseImages(photos);
 
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!(File.Exists(local + "bnguyen.jpg") && File.Exists(local + "cwilliams.jpg")) && DateTime.Now < end) Thread.Sleep(50);
+            UI.Pump(() => File.Exists(local + "bnguyen.jpg") && File.Exists(local + "cwilliams.jpg"));
             Thread.Sleep(500);
             Assert.Equal(File.ReadAllBytes(Path.Combine(photos, "cwilliams.jpg")), File.ReadAllBytes(local + "cwilliams.jpg"));
             Assert.Equal(File.ReadAllBytes(Path.Combine(photos, "bnguyen.jpg")), File.ReadAllBytes(local + "bnguyen.jpg"));
