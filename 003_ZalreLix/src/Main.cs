@@ -589,9 +589,11 @@ namespace ZalreLix
                 int index = lstBook.IndexFromPoint(e.Location);
                 // Right-clicking outside the selection selects only the clicked row, so the
                 // context menu acts on that row. Right-clicking inside a multi-selection keeps it
-                // for Send Email.
+                // for Send Email. Emptying the bound list's selection makes its first row current,
+                // which Mono selects again unless that row is current already.
                 if (!lstBook.SelectedIndices.Contains(index))
                 {
+                    lstBook.BindingContext[lstBook.DataSource].Position = 0;
                     lstBook.SelectedIndices.Clear();
                     lstBook.SelectedIndex = index;
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -45,7 +46,8 @@ namespace ZalreLix.Tests
         }
 
         /// <summary>
-        /// Main with a colleague registered on dpatel-pc and selected; the viewer's log is empty.
+        /// Main with a colleague registered on dpatel-pc and selected by a right-click after a
+        /// left click on another row; the viewer's log is empty.
         /// </summary>
         private static Main OpenWithColleagueSelected()
         {
@@ -53,23 +55,25 @@ namespace ZalreLix.Tests
             Properties.Settings.Default.Reset();
             Execute("EXEC RegisterHost @Username, @MachineID", "dpatel", "dpatel-pc");
             Main main = UI.OpenMain();
-            Select(main, "dpatel");
+            Click(main, MouseButtons.Left, "jsmith");
+            Click(main, MouseButtons.Right, "dpatel");
             return main;
         }
 
-        /// <summary>
-        /// Selects only that person's row. Under Mono, clearing a bound list's selection selects
-        /// its current row again, so the other rows are deselected one by one.
-        /// </summary>
-        private static void Select(Main main, string username)
+        private static void Click(Main main, MouseButtons button, string username)
         {
             ListBox list = UI.Get<ListBox>(main, "lstBook");
-            int index = UI.Listed(main).FindIndex(e => e.Username == username);
-            list.SetSelected(index, true);
-            foreach (int other in list.SelectedIndices.Cast<int>().Where(i => i != index).ToList())
+            Rectangle row = list.GetItemRectangle(UI.Listed(main).FindIndex(e => e.Username == username));
+            foreach (string handler in new[] { "OnMouseDown", "OnMouseUp" })
             {
-                list.SetSelected(other, false);
+                MethodInfo method = typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+                method.Invoke(list, new object[] { new MouseEventArgs(button, 1, row.X + 1, row.Y + 1, 0) });
             }
+        }
+
+        private static string[] Selected(Main main)
+        {
+            return UI.Get<ListBox>(main, "lstBook").SelectedItems.Cast<PhonebookEntry>().Select(e => e.Username).ToArray();
         }
 
         private static string[] Viewed()
@@ -110,12 +114,13 @@ namespace ZalreLix.Tests
                     return connect.Enabled;
                 };
 
+                Assert.Equal(new[] { "dpatel" }, Selected(main));
                 Assert.True(enabled());
                 Assert.Empty(UI.Modal(() => connect.PerformClick()));
                 UI.Pump(() => File.Exists(ViewerLog));
                 Assert.Equal(new[] { "dpatel-pc" }, Viewed());
 
-                Select(main, "cwilliams");
+                Click(main, MouseButtons.Right, "cwilliams");
                 Assert.Equal(new[] { "Could not determine address of remote computer." }, UI.Modal(() => connect.PerformClick()));
                 Assert.Equal(new[] { "dpatel-pc" }, Viewed());
 
@@ -123,6 +128,8 @@ namespace ZalreLix.Tests
                 Assert.False(enabled());
                 UI.StandIns().UseSQL = true;
                 UI.Get<ListBox>(main, "lstBook").SetSelected(0, true);
+                Click(main, MouseButtons.Right, "cwilliams");
+                Assert.Equal(new[] { UI.Listed(main)[0].Username, "cwilliams" }, Selected(main));
                 Assert.False(enabled());
             }
         }
