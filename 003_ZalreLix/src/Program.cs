@@ -44,6 +44,12 @@ namespace ZalreLix
             if (Properties.Settings.Default.UpgradeRequired)
             {
                 Properties.Settings.Default.Upgrade();
+                // Mono saves each setting this run has not set as an empty value, so every setting
+                // is set to the value it reads now.
+                foreach (System.Configuration.SettingsProperty property in Properties.Settings.Default.Properties)
+                {
+                    Properties.Settings.Default[property.Name] = Properties.Settings.Default[property.Name];
+                }
                 Properties.Settings.Default.UpgradeRequired = false;
                 Properties.Settings.Default.Save();
             }

@@ -65,6 +65,7 @@ namespace ZalreLix.Tests
             mapping.Settings.Position = "department";
             mapping.Save();
             MethodInfo start = typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+            Properties.Settings.Default.Reset();
 
             foreach (bool withFile in new[] { false, true })
             {
@@ -77,6 +78,9 @@ namespace ZalreLix.Tests
             }
             Assert.Equal("(sn=Smith)", Program.Settings.ServerSettings.Settings.ADQuery);
             Assert.Equal("department", Program.Settings.PhonebookEntryMappingSettings.Settings.Position);
+            Properties.Settings.Default.Reload();
+            Assert.False(Properties.Settings.Default.UpgradeRequired);
+            Assert.Equal("vncviewer", Properties.Settings.Default.VNCLocation);
             File.Delete(server.Path);
         }
 

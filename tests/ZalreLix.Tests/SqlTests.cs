@@ -16,7 +16,7 @@ namespace ZalreLix.Tests
 {
     /// <summary>
     /// Against the SQL Server and Kerberos stand-ins, and the VNC viewer's stand-in on PATH, with
-    /// the default VNCLocation: under Mono a settings Save elsewhere may have blanked it.
+    /// the default VNCLocation.
     /// </summary>
     public class SqlTests
     {
@@ -52,7 +52,6 @@ namespace ZalreLix.Tests
         private static Main OpenWithColleagueSelected()
         {
             File.Delete(ViewerLog);
-            Properties.Settings.Default.Reset();
             Execute("EXEC RegisterHost @Username, @MachineID", "dpatel", "dpatel-pc");
             Main main = UI.OpenMain();
             Click(main, MouseButtons.Left, "jsmith");
