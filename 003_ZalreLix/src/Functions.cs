@@ -20,8 +20,8 @@ namespace ZalreLix
         /// </summary>
         public static bool OpenEmail(List<string> addresses, string subject = "", string body = "")
         {
-            // The first query parameter is preceded by '?' and later ones by '&', e.g.
-            // mailto:a;?subject=Hi&body=Text.
+            // The first query parameter is preceded by '?' and later ones by '&', each value
+            // percent-encoded, e.g. mailto:a;?subject=Hi%20there&body=Text.
             char addnextparameter = '?';
             string txtFile = "mailto:";
             foreach (string s in addresses)
@@ -29,12 +29,12 @@ namespace ZalreLix
 
             if (subject != "")
             {
-                txtFile += addnextparameter + "subject=" + subject;
+                txtFile += addnextparameter + "subject=" + System.Uri.EscapeDataString(subject);
                 addnextparameter = '&';
             }
             if (body != "")
             {
-                txtFile += addnextparameter + "body=" + body;
+                txtFile += addnextparameter + "body=" + System.Uri.EscapeDataString(body);
                 addnextparameter = '&';
             }
             // Any failure to launch, such as no registered mail handler, is reported as false

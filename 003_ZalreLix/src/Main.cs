@@ -26,6 +26,7 @@ namespace ZalreLix
 
         private FormWindowState _prevState;
         private bool _serverSettingsChanged = false;
+        private bool _reloadPending = false;
 
         public Main()
         {
@@ -82,9 +83,11 @@ namespace ZalreLix
             toolStripStatusLabelCount.Text = "";
             toolStripStatusLabelStatus.Text = "Connecting...";
 
-            // Kick off a worker thread to do the loading
+            // Kick off a worker thread to do the loading; while one still runs, it loads again
+            // when it completes, so the new settings take effect.
 
-            worker.RunWorkerAsync();
+            if (worker.IsBusy) _reloadPending = true;
+            else worker.RunWorkerAsync();
 
             // Synchronize images
             _client.SynchroniseImages(Program.Settings.ServerSettings.Settings.PhotoPath);
@@ -106,9 +109,16 @@ namespace ZalreLix
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs ce)
         {
-            // If the worker's result is not a Phonebook, the previous book is kept and the licence
-            // check and display below run against it.
-            if (ce.Result is Phonebook) book = ce.Result as Phonebook;
+            if (_reloadPending)
+            {
+                _reloadPending = false;
+                worker.RunWorkerAsync();
+                return;
+            }
+
+            // If the worker failed or its result is not a Phonebook, the previous book is kept and
+            // the licence check and display below run against it.
+            if (ce.Error == null && ce.Result is Phonebook) book = ce.Result as Phonebook;
             // Entries above CALTotal are tolerated up to 20% over; only beyond that is the list
             // trimmed. Example: CALTotal 100 gives chosen = floor(120.0) = 120, so 115 entries
             // only warn, while 150 entries are cut down to 120.
@@ -167,10 +177,10 @@ namespace ZalreLix
                 }
 
                 // Find returns the first match only, and leaves Program.CurrentUser unchanged when
-                // nobody matches. An entry with a null Username would throw on ToLower here.
+                // nobody matches. An entry with a null Username never matches.
                 PhonebookEntry pbe = book.Entries.Find(delegate(PhonebookEntry e)
                 {
-                    if (username == e.Username.ToLower()) return true;
+                    if (e.Username != null && username == e.Username.ToLower()) return true;
                     return false;
                 });
 
@@ -251,11 +261,14 @@ namespace ZalreLix
             }
 
             // Draw it
-            StringFormat sf = new StringFormat();
-            sf.Trimming = StringTrimming.EllipsisCharacter;
-            sf.Alignment = align;
-            sf.LineAlignment = StringAlignment.Far;
-            g.DrawString(text, f, new SolidBrush(c), src, sf);
+            using (StringFormat sf = new StringFormat())
+            using (SolidBrush brush = new SolidBrush(c))
+            {
+                sf.Trimming = StringTrimming.EllipsisCharacter;
+                sf.Alignment = align;
+                sf.LineAlignment = StringAlignment.Far;
+                g.DrawString(text, f, brush, src, sf);
+            }
 
             return r;
         }

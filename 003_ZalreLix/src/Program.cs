@@ -69,7 +69,7 @@ namespace ZalreLix
                         // A second copy signals the running one by creating a "show" file in the
                         // shared data folder, then exits; errors are ignored because the signal is
                         // best effort.
-                        System.IO.File.Create(DataManager.APPDATA_DIRECTORY + @"\show");
+                        System.IO.File.Create(DataManager.APPDATA_DIRECTORY + @"\show").Dispose();
                     }
                     catch { }
                     return;

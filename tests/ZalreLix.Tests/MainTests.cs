@@ -19,15 +19,17 @@ namespace ZalreLix.Tests
             Phonebook cache = new Phonebook();
             cache.Entries.AddRange(new[] {
                 new PhonebookEntry("Jane", "Smith", "12345678", "", "", "", "jane@zalrelix.test", "Accountant", "jsmith"),
-                new PhonebookEntry("John", "Smith", "87654321", "", "", "", "john@zalrelix.test", "Engineer", "jsmith2"),
-                new PhonebookEntry("Amy", "Jones", "", "", "", "", "amy@zalrelix.test", "Engineer", "ajones") });
+                new PhonebookEntry("John", "Smith", "87654321", "", "", "", "john@zalrelix.test", "Engineer", null),
+                new PhonebookEntry("Amy", "Jones", "", "", "", "", "amy@zalrelix.test", "Engineer", WindowsIdentity.GetCurrent().Name) });
             cache.Serialize();
+            Program.CurrentUser = null;
 
             using (Main main = UI.OpenMain())
             {
                 Assert.Equal("File", UI.Status(main));
                 Assert.Equal("3 Employees Found", UI.Count(main));
                 Assert.Equal(new[] { "Jane Smith", "John Smith", "Amy Jones" }, UI.Listed(main).Select(e => e.Fullname));
+                Assert.Equal("Amy Jones", Program.CurrentUser.Fullname);
 
                 UI.Get<TextBox>(main, "txtSearch").Text = "smith eng";
                 Assert.Equal(new[] { "John Smith" }, UI.Listed(main).Select(e => e.Fullname));

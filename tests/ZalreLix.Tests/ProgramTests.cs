@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -95,22 +97,30 @@ namespace ZalreLix.Tests
             using (Main main = UI.OpenMain())
             {
                 ToolStripMenuItem options = UI.Get<ToolStripMenuItem>(main, "optionsToolStripMenuItem");
-                Func<string, Func<Form, bool>> answer = button => delegate (Form f)
+                string directory = Program.Settings.ServerSettings.Settings.ADPath;
+                Func<string, string, Func<Form, bool>> answer = (button, adPath) => delegate (Form f)
                 {
                     if (!(f is Options)) return false;
                     UI.Get<ServerSettings>(f, "_server").ADQuery = "(sn=Smith)";
+                    UI.Get<ServerSettings>(f, "_server").ADPath = adPath;
                     UI.Get<Button>(f, button).PerformClick();
                     return true;
                 };
 
-                UI.Modal(() => options.PerformClick(), answer("btnCancel"));
+                UI.Modal(() => options.PerformClick(), answer("btnCancel", directory));
                 Assert.False(File.Exists(file));
                 Assert.Equal("objectClass=user", Program.Settings.ServerSettings.Settings.ADQuery);
                 Assert.Equal("Server", UI.Status(main));
 
-                UI.Modal(() => options.PerformClick(), answer("btnOK"));
+                // A directory that never answers keeps the first load running while OK is pressed
+                // again; the second load follows it.
+                TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+                silent.Start();
+                UI.Modal(() => options.PerformClick(), answer("btnOK", "LDAP://localhost:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/dc=zalrelix,dc=test"));
+                UI.Modal(() => options.PerformClick(), answer("btnOK", directory));
                 Assert.Equal("Connecting...", UI.Status(main));
                 Assert.Equal("(sn=Smith)", new SettingsManager<ServerSettings>(file).Settings.ADQuery);
+                silent.Stop();
                 UI.Pump(() => UI.Status(main) == "Server");
                 Assert.Equal("2 Employees Found", UI.Count(main));
             }
