@@ -157,26 +157,29 @@ namespace ZalreLix.DataModel
             try
             {
 
-                DirectoryEntry dir = new DirectoryEntry(path);
-                DirectorySearcher searcher = new DirectorySearcher(dir);
-                searcher.Filter = query;
-
-                PhonebookEntry entry;
-
-                foreach (SearchResult result in searcher.FindAll())
+                using (DirectoryEntry dir = new DirectoryEntry(path))
+                using (DirectorySearcher searcher = new DirectorySearcher(dir))
                 {
-                    entry = new PhonebookEntry(
-                        GetProperty(result, map.GivenName),
-                        GetProperty(result, map.Surname),
-                        GetProperty(result, map.Telephone),
-                        GetProperty(result, map.TelephoneShortDial),
-                        GetProperty(result, map.Mobile),
-                        GetProperty(result, map.MobileShortDial),
-                        GetProperty(result, map.Email),
-                        GetProperty(result, map.Position),
-                        GetProperty(result, map.Username)
-                   );
-                    book.Entries.Add(entry);
+                    searcher.Filter = query;
+
+                    PhonebookEntry entry;
+
+                    using (SearchResultCollection results = searcher.FindAll())
+                    foreach (SearchResult result in results)
+                    {
+                        entry = new PhonebookEntry(
+                            GetProperty(result, map.GivenName),
+                            GetProperty(result, map.Surname),
+                            GetProperty(result, map.Telephone),
+                            GetProperty(result, map.TelephoneShortDial),
+                            GetProperty(result, map.Mobile),
+                            GetProperty(result, map.MobileShortDial),
+                            GetProperty(result, map.Email),
+                            GetProperty(result, map.Position),
+                            GetProperty(result, map.Username)
+                       );
+                        book.Entries.Add(entry);
+                    }
                 }
                 // Sorted before Serialize so the cached file is already in name order. Deserialize
                 // does not sort again.

@@ -36,6 +36,7 @@ namespace ZalreLix.DataModel
             try
             {
                 List<PhonebookEntry> entries = _book ?? new List<PhonebookEntry>();
+                Directory.CreateDirectory(DataManager.APPDATA_DIRECTORY);
                 using (BinaryWriter writer = new BinaryWriter(new FileStream(DataManager.APPDATA_DIRECTORY + "phonebook.dat", FileMode.Create)))
                 {
                     writer.Write(entries.Count);
