@@ -121,6 +121,6 @@ case "${1:-}" in
     settings=$XDG_DATA_HOME/VELLETIX/phonebook/ServerSettings.xml
     start || { stop; exit 1; }
     [ -f "$settings" ] || { mkdir -p "$(dirname "$settings")"; cp "$ZALRELIX_SERVER_SETTINGS" "$settings"; }
-    (cd "$STUBS/../003_ZalreLix/bin/Debug/net48" && mono ZalreLix.exe); rc=$?; stop; exit $rc ;;
+    (cd "$STUBS/../ZalreLix/bin/Debug/net48" && mono ZalreLix.exe); rc=$?; stop; exit $rc ;;
   *) echo "usage: $0 start|stop|run CMD...|program" >&2; exit 2 ;;
 esac

@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 """Stand-in for SQL Server: speaks enough TDS 7.4 on localhost for System.Data.SqlClient and keeps
-the Phonebook database (001_ZalreLixDataModel/sql/Phonebook.sql) in SQLite.
+the Phonebook database (ZalreLix.DataModel/sql/Phonebook.sql) in SQLite.
 
 RegisterHost runs as that schema defines it; every other statement runs on SQLite after T-SQL's
 GETDATE() and DATEADD(minute, n, d) are mapped. The login's SSPI token is accepted unchecked.
