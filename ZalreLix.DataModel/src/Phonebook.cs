@@ -139,7 +139,7 @@ namespace ZalreLix.DataModel
             foreach (PhonebookEntry entry in space)
             {
                 contains = true;
-                for (int n = 0; n < arrPattern.Length && contains != false; n++)
+                for (int n = 0; n < arrPattern.Length && contains; n++)
                 {
                     // Every term must occur in at least one of these fields, and each field must
                     // be non-null. Terms are lowercased, while Email and Telephone are searched as

@@ -23,25 +23,25 @@ namespace ZalreLix
             // The first query parameter is preceded by '?' and later ones by '&', each value
             // percent-encoded, e.g. mailto:a;?subject=Hi%20there&body=Text.
             char addnextparameter = '?';
-            string txtFile = "mailto:";
+            string uri = "mailto:";
             foreach (string s in addresses)
-                txtFile += s + ";";
+                uri += s + ";";
 
             if (subject != "")
             {
-                txtFile += addnextparameter + "subject=" + System.Uri.EscapeDataString(subject);
+                uri += addnextparameter + "subject=" + System.Uri.EscapeDataString(subject);
                 addnextparameter = '&';
             }
             if (body != "")
             {
-                txtFile += addnextparameter + "body=" + System.Uri.EscapeDataString(body);
+                uri += addnextparameter + "body=" + System.Uri.EscapeDataString(body);
                 addnextparameter = '&';
             }
             // Any failure to launch, such as no registered mail handler, is reported as false
             // rather than thrown.
             try
             {
-                Process.Start(txtFile);
+                Process.Start(uri);
                 return true;
             }
             catch
@@ -56,18 +56,18 @@ namespace ZalreLix
         /// </summary>
         public static string AuthenticationDomainController()
         {
-            string authenticatyingdc;
+            string authenticatingdc;
             DirectoryEntry rootde = new DirectoryEntry("LDAP://rootDse");
             try
             {
-                authenticatyingdc = (string)rootde.InvokeGet("dnsHostName");
+                authenticatingdc = (string)rootde.InvokeGet("dnsHostName");
             }
             catch
             {
-                authenticatyingdc = string.Empty;
+                authenticatingdc = string.Empty;
             }
             rootde.Dispose();
-            return authenticatyingdc;
+            return authenticatingdc;
         }
     }
 }
