@@ -18,9 +18,6 @@ namespace ZalreLix
         Phonebook book = new Phonebook();
         string _pattern = "";
 
-        private PhonebookEntry user = null;
-        private bool userSU;
-
         private bool _exitApp;
         private bool _restoring;
 
@@ -673,21 +670,21 @@ namespace ZalreLix
 
             UpdateToolTip();
 
-                Timer timerRegister1 = new Timer();
-                timerRegister1.Interval = 1000; // 1 second only, initial registration
-                timerRegister1.Tick += new EventHandler(RegisterComputer_Tick);
-                timerRegister1.Start();
+            Timer timerRegister = new Timer();
+            timerRegister.Interval = 1000; // 1 second only, initial registration
+            timerRegister.Tick += new EventHandler(RegisterComputer_Tick);
+            timerRegister.Start();
 
-                try
-                {
-                    // A watcher that cannot be created, for example when the folder is missing, is
-                    // ignored, and the "show" signal is simply not available.
-                    FileSystemWatcher fsw = new FileSystemWatcher(DataManager.APPDATA_DIRECTORY);
-                    fsw.IncludeSubdirectories = false;
-                    fsw.Created += new FileSystemEventHandler(File_Created);
-                    fsw.EnableRaisingEvents = true;
-                }
-                catch { }
+            try
+            {
+                // A watcher that cannot be created, for example when the folder is missing, is
+                // ignored, and the "show" signal is simply not available.
+                FileSystemWatcher fsw = new FileSystemWatcher(DataManager.APPDATA_DIRECTORY);
+                fsw.IncludeSubdirectories = false;
+                fsw.Created += new FileSystemEventHandler(File_Created);
+                fsw.EnableRaisingEvents = true;
+            }
+            catch { }
         }
 
         private void userGuideToolStripMenuItem_Click(object sender, EventArgs e)
